@@ -1,0 +1,33 @@
+using GoogleMobileAds.Api;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class AdsTests
+{
+	[Fact]
+	public void RewardedVideoLoadsAtStartRewardsAndReloads ()
+	{
+		Play.Menu ();
+		Text info = GameObject.Find ("info").GetComponent<Text> ();
+		Assert.True (RewardBasedVideoAd.Instance.IsLoaded ());
+		Assert.Contains (" Loading... ", info.text);
+		Assert.Contains (" Loaded ", info.text);
+		AdsManager.Instance.RewardedAd_Admob_Unity_Applovin ();
+		Assert.Equal (250, PlayerPrefs.GetInt ("coins"));
+		Assert.True (RewardBasedVideoAd.Instance.IsLoaded ());
+		Assert.Contains ("ad: pause", Play.Log (AdsManager.Instance.PauseAd_Unity_Heyzapp_FaceBook_admob_applovin_Startapp));
+	}
+
+	[Fact]
+	public void WithoutAnAdUnitIdNothingLoadsAndAShowOnlyTriesToLoad ()
+	{
+		Play.Menu ();
+		RewardedVideo_Admob.rewardedVideoID = null;
+		AdsManager.Instance.RewardedAd_Admob_Unity_Applovin ();
+		Assert.False (RewardBasedVideoAd.Instance.IsLoaded ());
+		AdsManager.Instance.RewardedAd_Admob_Unity_Applovin ();
+		Assert.Equal (250, PlayerPrefs.GetInt ("coins"));
+		Assert.Contains (" failed no ad unit id", GameObject.Find ("info").GetComponent<Text> ().text);
+	}
+}
