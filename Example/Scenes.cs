@@ -206,6 +206,7 @@ public static class Scenes
 	static void Level ()
 	{
 		gameManager game = Obj ("GameManager").AddComponent<gameManager> ();
+		game.speed = 1;
 		game.finishBeforeMat = new Material { name = "before" };
 		game.finishAfterMat = new Material { name = "after" };
 		game.AftercollideMaterial = new Material { name = "collided" };
@@ -296,6 +297,7 @@ public static class Scenes
 				intro.AddComponent<Camera> ();
 				intro.transform.position = new Vector3 (10, 8, -10);
 				Box ("camAngle", spawn.parent, new Vector3 (0, 0, 3), new Vector3 (6, 4, 1));
+				spawn.parent.position = new Vector3 (200 * mode, 0, 200 * level);
 			}
 		}
 
@@ -303,7 +305,7 @@ public static class Scenes
 		Transform props = Obj ("props").transform;
 		Box ("fuel", props, new Vector3 (30, 0, 0), new Vector3 (6, 3, 6));
 		Obj ("pumpView", props.GetChild (0)).transform.position = new Vector3 (34, 3, 0);
-		Box ("spikes", props, new Vector3 (-30, 0, 0), new Vector3 (4, 0.5f, 2));
+		Box ("spikes", props, new Vector3 (-30, 0, 0), new Vector3 (4, 0.5f, 4));
 		Collider hurdle = Box ("hurdle", props, new Vector3 (-30, 0, 20), new Vector3 (1, 1, 1));
 		Add<SpriteRenderer> ("warning", hurdle.transform).gameObject.AddComponent<spriteLookAtPlayer> ();
 		Collider parked = Box ("vehicleHurdle", props, new Vector3 (-30, 0, 40), new Vector3 (2, 1.2f, 4.4f));
@@ -324,7 +326,7 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// The steps of a route, the first shown and the finish bay always there: mode 0 two gates,
+	/// The steps of a route, the first shown and the finish bay always there: mode 0 three gates,
 	/// mode 1 a checkpoint, a trailer to pick up and a bay, mode 2 a trailer to hook up and a
 	/// bay to drop the cargo, mode 3 a bus stop.
 	/// </summary>
@@ -332,8 +334,13 @@ public static class Scenes
 	{
 		if (mode == 0)
 		{
-			Box ("notFinish", Obj ("gate", route).transform, new Vector3 (0, 0, 15), new Vector3 (6, 4, 1));
-			Box ("LnotFinish", Obj ("gate", route, false).transform, new Vector3 (0, 0, 30), new Vector3 (6, 4, 1));
+			string[] gates = { "notFinish", "notFinish", "LnotFinish" };
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject gate = Obj ("gate", route, i != 1);
+				gate.AddComponent<MeshRenderer> ();
+				Box (gates[i], gate.transform, new Vector3 (0, 0, 15 + 10 * i), new Vector3 (6, 4, 1));
+			}
 		}
 		else if (mode == 1)
 		{
