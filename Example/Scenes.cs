@@ -78,27 +78,9 @@ public static class Scenes
 
 		menu.LevelSelectionPanel = Obj ("LevelSelectionPanel", canvas, false);
 		Transform grid = Obj ("grid", Obj ("levels", menu.LevelSelectionPanel.transform, false).transform, false).transform;
-		for (int i = 0; i < 6; i++)
-		{
-			Transform tile = Obj ("level" + (i + 1), grid).transform;
-			Transform face = Obj ("face", tile).transform;
-			Add<Text> ("number", face);
-			Add<Image> ("fill", face);
-			Transform state = Obj ("state", tile).transform;
-			Obj ("lock", state);
-			Obj ("reached", state, false);
-			Add<Text> ("grade", state, false);
-			Add<Text> ("percentage", tile);
-		}
+		for (int i = 0; i < 6; i++) Add<Text> ("percentage", Tile ("level" + (i + 1), grid));
 		Transform briefing = Obj ("briefing", menu.LevelSelectionPanel.transform, false).transform;
-		Transform head = Obj ("head", briefing).transform;
-		Transform ring = Obj ("ring", head).transform;
-		Add<Text> ("number", ring);
-		Add<Image> ("ring", ring);
-		Transform headState = Obj ("state", head).transform;
-		Obj ("lock", headState);
-		Obj ("reached", headState, false);
-		Add<Text> ("grade", headState, false);
+		Tile ("head", briefing);
 		Transform goals = Obj ("goals", briefing).transform;
 		Transform time = Obj ("time", goals).transform;
 		Obj ("icon", time);
@@ -159,6 +141,20 @@ public static class Scenes
 		warning.transform.position = new Vector3 (0, 1, 5);
 		warning.AddComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0);
 		Set (warning.AddComponent<spriteLookAtPlayer> (), "player", car);
+	}
+
+	/// <summary>A level's face (number and fill) and state (lock, reached mark, grade), as the grid and the briefing show it.</summary>
+	static Transform Tile (string name, Transform parent)
+	{
+		Transform tile = Obj (name, parent).transform;
+		Transform face = Obj ("face", tile).transform;
+		Add<Text> ("number", face);
+		Add<Image> ("fill", face);
+		Transform state = Obj ("state", tile).transform;
+		Obj ("lock", state);
+		Obj ("reached", state, false);
+		Add<Text> ("grade", state, false);
+		return tile;
 	}
 
 	/// <summary>A car: body box tagged Player, held kinematic, with trailers, a stop marker and four wheels.</summary>
