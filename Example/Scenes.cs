@@ -20,7 +20,7 @@ public static class Scenes
 		Resources.assets["checkPoint"] = new AudioClip { name = "checkPoint" };
 	}
 
-	public static GameObject Obj (string name, Transform parent = null, bool active = true)
+	static GameObject Obj (string name, Transform parent = null, bool active = true)
 	{
 		GameObject g = new GameObject ();
 		g.name = name;
@@ -35,7 +35,7 @@ public static class Scenes
 	}
 
 	/// <summary>A trigger or solid box with a tag, as a scene's collider.</summary>
-	public static Collider Box (string tag, Transform parent, Vector3 position, Vector3 size)
+	static Collider Box (string tag, Transform parent, Vector3 position, Vector3 size)
 	{
 		Collider c = Add<Collider> (tag, parent);
 		c.tag = tag;
@@ -45,7 +45,7 @@ public static class Scenes
 	}
 
 	/// <summary>Sets a serialized field, private or public, as the scene file would.</summary>
-	public static void Set (object target, string field, object value)
+	static void Set (object target, string field, object value)
 	{
 		target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue (target, value);
 	}
@@ -190,7 +190,7 @@ public static class Scenes
 	}
 
 	/// <summary>A parking bay: the marking, whose material shows the state, over a box with the bay's tag.</summary>
-	public static GameObject Bay (string tag, Transform parent, Vector3 position, bool active = true)
+	static GameObject Bay (string tag, Transform parent, Vector3 position, bool active = true)
 	{
 		GameObject bay = Obj (tag == "Finish" ? "finish" : "bay", parent, active);
 		bay.AddComponent<MeshRenderer> ();
