@@ -166,12 +166,15 @@ public static class Scenes
 		car.AddComponent<Rigidbody> ().isKinematic = true;
 		car.AddComponent<RCC_CarControllerV3> ();
 		Transform holder = Obj ("trailers", car.transform).transform;
+		if (trailers)
+		{
+			holder.gameObject.AddComponent<RCC_TruckTrailer> ();
+			holder.gameObject.AddComponent<Rigidbody> ();
+			holder.gameObject.AddComponent<ConfigurableJoint> ();
+		}
 		for (int t = 0; trailers && t < 4; t++)
 		{
 			GameObject trailer = Obj ("trailer" + t, holder, false);
-			trailer.AddComponent<RCC_TruckTrailer> ();
-			trailer.AddComponent<Rigidbody> ();
-			trailer.AddComponent<ConfigurableJoint> ();
 			Transform cargo = Obj ("cargo", trailer.transform).transform;
 			for (int c = 0; c < 4; c++) Obj ("cargo" + c, cargo, false);
 			Add<WheelCollider> ("wheel", trailer.transform);
@@ -303,7 +306,10 @@ public static class Scenes
 		Obj ("pumpView", props.GetChild (0)).transform.position = new Vector3 (34, 3, 0);
 		Box ("spikes", props, new Vector3 (-30, 0, 0), new Vector3 (4, 0.5f, 4));
 		Collider hurdle = Box ("hurdle", props, new Vector3 (-30, 0, 20), new Vector3 (1, 1, 1));
-		Add<SpriteRenderer> ("warning", hurdle.transform).gameObject.AddComponent<spriteLookAtPlayer> ();
+		SpriteRenderer warning = Add<SpriteRenderer> ("warning", hurdle.transform);
+		warning.color = new Color (1, 1, 1, 0);
+		warning.transform.position = new Vector3 (-30, 0.75f, 20);
+		warning.gameObject.AddComponent<spriteLookAtPlayer> ();
 		Collider parked = Box ("vehicleHurdle", props, new Vector3 (-30, 0, 40), new Vector3 (2, 1.2f, 4.4f));
 		Obj ("body", parked.transform);
 		Box ("movableHurdle", Obj ("Barrier", props).transform, new Vector3 (-30, 0, 60), new Vector3 (4, 1, 0.5f)).gameObject.AddComponent<Animator> ();
@@ -335,25 +341,34 @@ public static class Scenes
 			{
 				GameObject gate = Obj ("gate", route, i != 1);
 				gate.AddComponent<MeshRenderer> ();
-				Box (gates[i], gate.transform, new Vector3 (0, 0, 15 + 10 * i), new Vector3 (6, 4, 1));
+				gate.transform.position = new Vector3 (0, 0, 15 + 10 * i);
+				Box (gates[i], gate.transform, gate.transform.position, new Vector3 (6, 4, 1));
 			}
 		}
 		else if (mode == 1)
 		{
 			Box ("checkPoint", route, new Vector3 (0, 0, 15), new Vector3 (6, 4, 1));
-			Box ("trailer", Obj ("trailer", route, false).transform, new Vector3 (0, 0, 30), new Vector3 (3, 3, 8));
+			Transform trailer = Obj ("trailer", route, false).transform;
+			trailer.position = new Vector3 (0, 0, 30);
+			Box ("trailer", trailer, trailer.position, new Vector3 (3, 3, 8));
 			Bay ("notFinish", route, new Vector3 (0, 0, 45), false);
 		}
 		else if (mode == 2)
 		{
 			Transform step = Obj ("trailer", route).transform;
-			Transform cargo = Obj ("cargo", Obj ("model", step).transform).transform;
+			step.position = new Vector3 (0, 0, 15);
+			Transform model = Obj ("model", step).transform;
+			Transform cargo = Obj ("cargo", model).transform;
 			for (int c = 0; c < 4; c++) Obj ("cargo" + c, cargo, false);
-			Box ("trailer", Obj ("hitch", step).transform, new Vector3 (0, 0, 15), new Vector3 (3, 3, 2));
+			Box ("trailer", model, step.position, new Vector3 (3, 3, 2));
 			Bay ("notFinish", route, new Vector3 (0, 0, 45), false);
 		}
 		else
-			Bay ("notFinish", Obj ("shelter", Obj ("stop", route).transform).transform, new Vector3 (0, 0, 30));
+		{
+			Transform stop = Obj ("stop", route).transform;
+			stop.position = new Vector3 (0, 0, 30);
+			Bay ("notFinish", Obj ("shelter", stop).transform, stop.position);
+		}
 		Bay ("Finish", route, new Vector3 (0, 0, 60));
 	}
 }

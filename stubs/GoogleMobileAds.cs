@@ -1,6 +1,6 @@
 // Stand-in for the Admob SDK (GoogleMobileAds.Api): ad services are not part of this project.
-// A rewarded video loads when an ad unit id is given and fails without one; showing a loaded
-// video opens, starts, rewards and closes it, and then it is no longer loaded.
+// A rewarded video loads on the next frame when an ad unit id is given and fails without one;
+// showing a loaded video opens, starts, rewards and closes it, and then it is no longer loaded.
 using System;
 
 namespace UnityEngine.Advertisements { }
@@ -34,11 +34,14 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd (AdRequest request, string adUnitId)
 		{
-			loaded = !string.IsNullOrEmpty (adUnitId);
-			if (loaded)
-				OnAdLoaded?.Invoke (this, EventArgs.Empty);
-			else
-				OnAdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs { Message = "no ad unit id" });
+			UnityEngine.Engine.nextFrame += () =>
+			{
+				loaded = !string.IsNullOrEmpty (adUnitId);
+				if (loaded)
+					OnAdLoaded?.Invoke (this, EventArgs.Empty);
+				else
+					OnAdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs { Message = "no ad unit id" });
+			};
 		}
 
 		public void Show ()

@@ -1,5 +1,6 @@
 // Stand-in for the RCC vehicle asset: the members the scripts in src/ read and set, as plain
-// state. The host drives the car by setting speed and engineRunning, as a driver would.
+// state. The host drives the car by setting speed and engineRunning, as a driver would; the
+// camera stands behind and above its car each frame while it is enabled.
 using UnityEngine;
 
 namespace RCC { }
@@ -21,6 +22,13 @@ public class RCC_Camera : MonoBehaviour
 {
 	public Transform playerCar;
 	public float TPSDistance = 6, TPSHeight = 2;
+
+	void Update ()
+	{
+		if (playerCar == null) return;
+		transform.position = playerCar.position + Vector3.up * TPSHeight - playerCar.rotation * new Vector3 (0, 0, TPSDistance);
+		transform.LookAt (playerCar);
+	}
 }
 
 public class RCC_UIDashboardButton : MonoBehaviour

@@ -11,10 +11,11 @@ public class AdsTests
 		Play.Menu ();
 		Text info = GameObject.Find ("info").GetComponent<Text> ();
 		Assert.True (RewardBasedVideoAd.Instance.IsLoaded ());
-		Assert.Contains (" Loading... ", info.text);
-		Assert.Contains (" Loaded ", info.text);
+		Assert.Equal (" Loading...  Loaded ", info.text);
 		AdsManager.Instance.RewardedAd_Admob_Unity_Applovin ();
 		Assert.Equal (250, PlayerPrefs.GetInt ("coins"));
+		Assert.False (RewardBasedVideoAd.Instance.IsLoaded ());
+		Engine.Frame ();
 		Assert.True (RewardBasedVideoAd.Instance.IsLoaded ());
 		Assert.Contains ("ad: pause", Play.Log (AdsManager.Instance.PauseAd_Unity_Heyzapp_FaceBook_admob_applovin_Startapp));
 	}
@@ -27,7 +28,8 @@ public class AdsTests
 		AdsManager.Instance.RewardedAd_Admob_Unity_Applovin ();
 		Assert.False (RewardBasedVideoAd.Instance.IsLoaded ());
 		AdsManager.Instance.RewardedAd_Admob_Unity_Applovin ();
+		Engine.Frame ();
 		Assert.Equal (250, PlayerPrefs.GetInt ("coins"));
-		Assert.Contains (" failed no ad unit id", GameObject.Find ("info").GetComponent<Text> ().text);
+		Assert.EndsWith (" failed no ad unit id", GameObject.Find ("info").GetComponent<Text> ().text);
 	}
 }

@@ -75,12 +75,21 @@ public class LevelTests
 	[Fact]
 	public void CompassAndMissionArrowTurnWithTheCarAndCheckpoint ()
 	{
-		Level (1, 0, 1);
-		Assert.Equal (180, Game.MissionLayer.localEulerAngles.z, 1);
-		Drive (Route, 90);
-		Engine.Frame ();
-		Assert.Equal (90, Game.Northlayer.localEulerAngles.z, 1);
-		Assert.Equal (270, Game.MissionLayer.localEulerAngles.z, 1);
+		Level (0, 0, 1);
+		Car.transform.position = Route.position + new Vector3 (-8, 0, 2);
+		Car.transform.rotation = Quaternion.Euler (0, 20, 0);
+		void PointsAt (int gate)
+		{
+			Engine.Frame ();
+			Transform probe = new GameObject ().transform;
+			probe.position = Route.GetChild (0).GetChild (gate).GetChild (0).position;
+			probe.LookAt (Car.transform);
+			Assert.Equal (20, Game.Northlayer.localEulerAngles.z, 1);
+			Assert.Equal ((380 - probe.eulerAngles.y) % 360, Game.MissionLayer.localEulerAngles.z, 1);
+		}
+		PointsAt (0);
+		Touch ("OnTriggerEnter", Route.GetChild (0).GetChild (0).GetChild (0));
+		PointsAt (1);
 	}
 
 	[Fact]
@@ -113,6 +122,7 @@ public class LevelTests
 		Assert.True (Game.isCamAngle && Vector3.Distance (Game.CarCamera.transform.position, rcc.position) < far / 2);
 		Engine.Run (1.1f);
 		Assert.True (!Game.isCamAngle && !Game.CarCamera.activeSelf && rcc.GetComponent<Camera> ().enabled);
+		Assert.True (Vector3.Distance (Game.CarCamera.transform.position, Car.transform.position + new Vector3 (0, 2, -6)) < 1);
 		Assert.Equal ("Tap on the Compass", Get<Text> (Game.InstructionPanel, 1, 0).text);
 		Assert.True (Game.InstructionPanel.activeSelf && Car.GetComponent<Rigidbody> ().isKinematic && PlayerPrefs.GetInt ("instructions03") == 1);
 	}
@@ -204,7 +214,8 @@ public class LevelTests
 		Touch ("OnTriggerEnter", step.GetChild (0));
 		Assert.True (Game.cpIndex == 2 && !step.gameObject.activeSelf && Route.GetChild (2).gameObject.activeSelf);
 		Assert.True (At (Game.Player, 0, 0).gameObject.activeSelf && cargo.parent == null);
-		Assert.Equal (8 + 5, Game.rccCamera.GetComponent<RCC_Camera> ().TPSDistance + Game.rccCamera.GetComponent<RCC_Camera> ().TPSHeight);
+		Engine.Frame ();
+		Assert.Equal (Car.transform.position + new Vector3 (0, 5, -8), Game.rccCamera.transform.position);
 	}
 
 	[Theory]
@@ -213,11 +224,11 @@ public class LevelTests
 	public void ModeTwoHooksUpWithinSixAndAHalfDegrees (float heading, bool hooked)
 	{
 		Level (2, 6, 1);
-		Transform hitch = Route.GetChild (0).GetChild (1);
-		Assert.True (At (Route.GetChild (0).gameObject, 0, 0, Game.randCargos).gameObject.activeSelf);
+		Transform model = Route.GetChild (0).GetChild (0);
+		Assert.True (At (model.gameObject, 0, Game.randCargos).gameObject.activeInHierarchy);
 		Car.transform.rotation = Quaternion.Euler (0, heading, 0);
-		Touch ("OnTriggerStay", hitch.GetChild (0));
-		Assert.Equal (hooked, !hitch.gameObject.activeSelf && Route.GetChild (1).gameObject.activeSelf && At (Game.Player, 0, 0).gameObject.activeSelf);
+		Touch ("OnTriggerStay", model.GetChild (1));
+		Assert.Equal (hooked, !model.gameObject.activeInHierarchy && Route.GetChild (1).gameObject.activeSelf && At (Game.Player, 0, 0).gameObject.activeSelf);
 		Assert.Equal (hooked ? 15 : 6, Game.rccCamera.GetComponent<RCC_Camera> ().TPSDistance);
 	}
 
@@ -235,6 +246,8 @@ public class LevelTests
 		GameObject copy = GameObject.Find ("trailers(Clone)");
 		Assert.True (!At (Game.Player, 0).gameObject.activeSelf && copy != null && !zone.enabled && !Game.instruction.activeSelf);
 		Assert.Empty (copy.transform.GetComponentsInChildren<WheelCollider> ());
+		Assert.Empty (copy.transform.GetComponentsInChildren<RCC_Light> ());
+		Assert.True (copy.transform.GetComponentsInChildren<RCC_TruckTrailer> ().Length + copy.transform.GetComponentsInChildren<Rigidbody> ().Length + copy.transform.GetComponentsInChildren<ConfigurableJoint> ().Length == 0);
 	}
 
 	[Fact]
@@ -434,9 +447,11 @@ public class LevelTests
 		Game.LevelPause ();
 		Engine.Run (0.6f);
 		Game.Reward (true);
+		Engine.Frame ();
 		Game.fuel.fillAmount = 0.5f;
 		Game.Reward (false);
 		Assert.True (Game.HitsText.text == "9" && Game.fuel.fillAmount == 0.75f && !Game.rewardPanel[0].activeSelf);
+		Engine.Frame ();
 		Game.LevelPause ();
 		Finish (0, 30, "8");
 		Game.LevelCompleted ();
@@ -495,5 +510,12 @@ public class LevelTests
 		Assert.Equal (Car.transform.position, Prop (11).position);
 		Vector3 to = Prop (10).position - Prop (11).GetChild (0).position;
 		Assert.Equal (Quaternion.LookRotation (new Vector3 (to.x, -90, to.z)), Prop (11).GetChild (0).rotation);
+		SpriteRenderer warning = Get<SpriteRenderer> (Prop (2).gameObject, 0);
+		Car.transform.position = Prop (2).position + new Vector3 (2.1f, 0, 0);
+		Engine.Run (0.5f);
+		float shown = warning.color.a;
+		Car.transform.position = Prop (2).position + new Vector3 (4.6f, 0, 0);
+		Engine.Run (0.5f);
+		Assert.True (shown > 0.5f && warning.color.a < shown / 2);
 	}
 }

@@ -224,6 +224,7 @@ public class MenuTests
 	{
 		MainMenu menu = Menu ();
 		menu.BtnsArg ("reward");
+		Engine.Frame ();
 		menu.BtnsArg ("reward");
 		Engine.Frame ();
 		Assert.Equal ("500 $", Get<Text> (menu.garagePanel, 1, 0).text);

@@ -58,6 +58,8 @@ namespace UnityEngine
 	{
 		/// <summary>The scenes by build index: a name and the builder that makes its objects.</summary>
 		public static List<(string name, Action build)> scenes = new List<(string, Action)> ();
+		/// <summary>Host part: what runs at the start of the next frame, as a native plug-in answers.</summary>
+		public static Action nextFrame;
 
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
@@ -76,6 +78,9 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			time += Time.deltaTime;
+			Action next = nextFrame;
+			nextFrame = null;
+			next?.Invoke ();
 			foreach (var i in invokes.Where (i => i.due <= time).OrderBy (i => i.due).ToList ())
 			{
 				invokes.Remove (i);
