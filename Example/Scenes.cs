@@ -171,15 +171,15 @@ public static class Scenes
 			holder.gameObject.AddComponent<RCC_TruckTrailer> ();
 			holder.gameObject.AddComponent<Rigidbody> ();
 			holder.gameObject.AddComponent<ConfigurableJoint> ();
-		}
-		for (int t = 0; trailers && t < 4; t++)
-		{
-			GameObject trailer = Obj ("trailer" + t, holder, false);
-			Transform cargo = Obj ("cargo", trailer.transform).transform;
-			for (int c = 0; c < 4; c++) Obj ("cargo" + c, cargo, false);
-			Add<WheelCollider> ("wheel", trailer.transform);
-			Add<RCC_Light> ("light", trailer.transform);
-			trailer.transform.position = new Vector3 (0, 0, -6);
+			for (int t = 0; t < 4; t++)
+			{
+				GameObject trailer = Obj ("trailer" + t, holder, false);
+				Transform cargo = Obj ("cargo", trailer.transform).transform;
+				for (int c = 0; c < 4; c++) Obj ("cargo" + c, cargo, false);
+				Add<WheelCollider> ("wheel", trailer.transform);
+				Add<RCC_Light> ("light", trailer.transform);
+				trailer.transform.position = new Vector3 (0, 0, -6);
+			}
 		}
 		Obj ("stop", car.transform, false);
 		Transform wheels = Obj ("wheels", car.transform).transform;
@@ -308,7 +308,7 @@ public static class Scenes
 		Collider hurdle = Box ("hurdle", props, new Vector3 (-30, 0, 20), new Vector3 (1, 1, 1));
 		SpriteRenderer warning = Add<SpriteRenderer> ("warning", hurdle.transform);
 		warning.color = new Color (1, 1, 1, 0);
-		warning.transform.position = new Vector3 (-30, 0.75f, 20);
+		warning.transform.position = hurdle.transform.position + new Vector3 (0, 0.75f, 0);
 		warning.gameObject.AddComponent<spriteLookAtPlayer> ();
 		Collider parked = Box ("vehicleHurdle", props, new Vector3 (-30, 0, 40), new Vector3 (2, 1.2f, 4.4f));
 		Obj ("body", parked.transform);

@@ -11,12 +11,17 @@ public class LevelTests
 	static Image Hold { get { return Get<Image> (Game.ParkingImageGameobject, 0, 0); } }
 	static string Instruction { get { return Get<Text> (Game.instruction, 0, 0).text; } }
 
-	static void Faces (Transform t, Transform target)
+	static float Heading (Vector3 from, Transform target)
 	{
 		Transform probe = new GameObject ().transform;
-		probe.position = t.position;
+		probe.position = from;
 		probe.LookAt (target);
-		Assert.Equal (probe.eulerAngles.y, t.eulerAngles.y, 2);
+		return probe.eulerAngles.y;
+	}
+
+	static void Faces (Transform t, Transform target)
+	{
+		Assert.Equal (Heading (t.position, target), t.eulerAngles.y, 2);
 	}
 
 	[Fact]
@@ -81,11 +86,8 @@ public class LevelTests
 		void PointsAt (int gate)
 		{
 			Engine.Frame ();
-			Transform probe = new GameObject ().transform;
-			probe.position = Route.GetChild (0).GetChild (gate).GetChild (0).position;
-			probe.LookAt (Car.transform);
 			Assert.Equal (20, Game.Northlayer.localEulerAngles.z, 1);
-			Assert.Equal ((380 - probe.eulerAngles.y) % 360, Game.MissionLayer.localEulerAngles.z, 1);
+			Assert.Equal ((380 - Heading (Route.GetChild (0).GetChild (gate).GetChild (0).position, Car.transform)) % 360, Game.MissionLayer.localEulerAngles.z, 1);
 		}
 		PointsAt (0);
 		Touch ("OnTriggerEnter", Route.GetChild (0).GetChild (0).GetChild (0));
