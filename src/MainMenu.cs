@@ -451,8 +451,8 @@ public class MainMenu : MonoBehaviour
 			LevelSelectionPanel.transform.GetChild (1).GetChild (0).GetChild (1).GetChild (2).GetComponent<Text>().text = PlayerPrefs.GetString ("grade" + currentMode + ( currentLevel ));
 			LevelSelectionPanel.transform.GetChild (1).GetChild (0).GetChild (1).GetChild (2).GetComponent<Text>().color =  PlayerPrefs.GetString ("grade" + currentMode + (currentLevel)) == "B+" ?  Color.green : PlayerPrefs.GetString ("grade" + currentMode + (currentLevel)) == "B" ? Color.yellow : PlayerPrefs.GetString ("grade" + currentMode + (currentLevel)) == "C+" ? Color.cyan :  PlayerPrefs.GetString ("grade" + currentMode + (currentLevel)) == "C" ? Color.cyan : Color.red;
 			// Best time in seconds becomes mm:ss; for example 125 gives "02:05".
-			string	 min = Mathf.Floor (PlayerPrefs.GetFloat ("levelBestTime" + currentLevel) / 60).ToString ("00");
-			string	 sec = Mathf.Floor (PlayerPrefs.GetFloat ("levelBestTime" + currentLevel) % 60).ToString ("00");
+			string	 min = Mathf.Floor (PlayerPrefs.GetFloat ("levelBestTime" + currentMode + currentLevel) / 60).ToString ("00");
+			string	 sec = Mathf.Floor (PlayerPrefs.GetFloat ("levelBestTime" + currentMode + currentLevel) % 60).ToString ("00");
 			LevelSelectionPanel.transform.GetChild (1).GetChild (1).GetChild (0).GetChild (1).GetComponent<Text> ().text = min + ":" + sec + " sec"; 
 			// The ring finally copies the fill of the grid tile for this level, replacing the
 			// earlier values.
@@ -482,6 +482,8 @@ public class MainMenu : MonoBehaviour
 		else if (QuitPanel.activeSelf) //? exit quit panel
 		{
 			QuitPanel.SetActive (false);
+
+			CancelInvoke ("quitAd");
 
 			MainMenuPanel.SetActive (true);
 

@@ -34,7 +34,7 @@ public class RewardedVideo_Admob : MonoBehaviour
         // twice.
         if (!rewardBasedEventHandlersSet)
         {
-            rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;// we may be using this event to load next video ad here
+            rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;
             rewardBasedVideoAd.OnAdClosed += HandleOnAdClosed;
             rewardBasedVideoAd.OnAdFailedToLoad += HandleOnAdFailedToLoad;
             rewardBasedVideoAd.OnAdLeavingApplication += HandleOnAdLeavingApplication;
@@ -100,8 +100,6 @@ public class RewardedVideo_Admob : MonoBehaviour
     public void HandleOnAdRewarded(object sender, EventArgs args)
     {
         AdsManager.Instance.RewardedAD_Get_Reward();
-        // Loading right after the grant keeps an ad ready for the next show.
-        loadRewardVideoAd();
     }
 
     public void HandleOnAdLoaded(object sender, EventArgs args)
@@ -122,6 +120,8 @@ public class RewardedVideo_Admob : MonoBehaviour
 
     public void HandleOnAdClosed(object sender, EventArgs args)
     {
+        // Loading once the video closes, rewarded or not, keeps an ad ready for the next show.
+        loadRewardVideoAd();
     }
 
     public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)

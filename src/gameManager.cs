@@ -123,6 +123,7 @@ public class gameManager : MonoBehaviour {
 
 		Player.gameObject.SetActive (true);
 		isComplete = false;
+		isOver = false;
 	    RewardedButton.SetActive (true);
 	    AudioListener.pause = PlayerPrefs.GetInt ("music") == 0 ? false : true;
 	}
@@ -347,6 +348,8 @@ public class gameManager : MonoBehaviour {
                 // timeScale drops to 0. The freeze comes 0.05 s after the ad call.
                 Invoke("pause_Ads",0.5f);
             }else{
+                CancelInvoke("pause_Ads");
+                CancelInvoke("pause");
                 Time.timeScale = 1;
                 AdsManager.Instance.HideNativeAd_FB();
             }
@@ -358,14 +361,14 @@ public class gameManager : MonoBehaviour {
 			Invoke("complete_Ads",0.3f);
 			hud.SetActive (false);
 			hudEssentials.SetActive (false);
-			// The time is stored as whole seconds, and it replaces the stored value only when it
-			// is larger.
-			if (PlayerPrefs.GetFloat ("levelBestTime" + MainMenu.currentLevel) < totalTime) {
-				PlayerPrefs.SetFloat ("levelBestTime" + MainMenu.currentLevel, (int)totalTime);
+			// The time is stored as whole seconds for each mode and level, and it replaces the
+			// stored value only when it is smaller.
+			if (!PlayerPrefs.HasKey ("levelBestTime" + MainMenu.currentMode + MainMenu.currentLevel) || PlayerPrefs.GetFloat ("levelBestTime" + MainMenu.currentMode + MainMenu.currentLevel) > totalTime) {
+				PlayerPrefs.SetFloat ("levelBestTime" + MainMenu.currentMode + MainMenu.currentLevel, (int)totalTime);
 			}
-			// "F0" rounds rather than truncates. For example, 125 gives "2:5".
-			minutes = (PlayerPrefs.GetFloat ("levelBestTime" + MainMenu.currentLevel) / 60).ToString ("F0");
-			seconds = (PlayerPrefs.GetFloat ("levelBestTime" + MainMenu.currentLevel) % 60).ToString ("F0");
+			// The minutes are floored. For example, 125 gives "2:5".
+			minutes = Mathf.Floor (PlayerPrefs.GetFloat ("levelBestTime" + MainMenu.currentMode + MainMenu.currentLevel) / 60).ToString ("F0");
+			seconds = (PlayerPrefs.GetFloat ("levelBestTime" + MainMenu.currentMode + MainMenu.currentLevel) % 60).ToString ("F0");
 			best_time_text.text = minutes + ":" + seconds;
 			Achievement_text.text = isAchievement ? "COMPLETE" : "FAIL";
 			PlayerPrefs.SetString ("achievement" + MainMenu.currentLevel, Achievement_text.text);
@@ -419,6 +422,7 @@ public class gameManager : MonoBehaviour {
 			hud.SetActive (false);
 			hudEssentials.SetActive (false);
 			failHudPanel.SetActive (true);
+			isOver = true;
             AdsManager.Instance.ShowNativeAd_FB();
             Invoke("fail_Ads",2.5f);
 		}

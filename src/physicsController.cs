@@ -140,13 +140,8 @@ public class physicsController : MonoBehaviour
 			{
 				finishAngle += 360;
 			}
-			// Both headings are compared by absolute value, so +20 and -20 count as the same
-			// heading.
-			if (thisAngle < 0)
-				thisAngle *= -1;
-			if (finishAngle < 0)
-				finishAngle *= -1;
-			parkingAngle = thisAngle - finishAngle;
+			// The difference is taken the short way round, so 179 and -179 are 2 degrees apart.
+			parkingAngle = Mathf.DeltaAngle(finishAngle, thisAngle);
 			gameManager.instance.parking_tutorial_UI.SetActive(true);
 			if (parkingAngle < 0)
 			{
@@ -314,11 +309,10 @@ public class physicsController : MonoBehaviour
 			if (MainMenu.currentMode == 0)
 			{
 				// In mode 0 passing a notFinish gate counts only when the heading is within 40
-				// degrees of the gate's; the raw 0..360 values are compared, so headings near the
-				// wrap point may not match.
-				if (transform.eulerAngles.y > obj.transform.eulerAngles.y - 40)
+				// degrees of the gate's, either way round the wrap point.
+				if (Mathf.DeltaAngle(obj.transform.eulerAngles.y, transform.eulerAngles.y) > -40)
 				{
-					if (transform.eulerAngles.y < obj.transform.eulerAngles.y + 40)
+					if (Mathf.DeltaAngle(obj.transform.eulerAngles.y, transform.eulerAngles.y) < 40)
 					{
 						gameManager.instance.cpIndex++;
 						obj.transform.parent.gameObject.SetActive(false);
@@ -365,9 +359,9 @@ public class physicsController : MonoBehaviour
 		{
 			if (MainMenu.currentMode == 0)
 			{
-				if (transform.eulerAngles.y > obj.transform.eulerAngles.y - 10)
+				if (Mathf.DeltaAngle(obj.transform.eulerAngles.y, transform.eulerAngles.y) > -10)
 				{
-					if (transform.eulerAngles.y < obj.transform.eulerAngles.y + 10)
+					if (Mathf.DeltaAngle(obj.transform.eulerAngles.y, transform.eulerAngles.y) < 10)
 					{
 						obj.transform.parent.gameObject.SetActive(false);
 						obj.transform.parent.parent.GetChild(1).gameObject.SetActive(true);
@@ -496,7 +490,7 @@ public class physicsController : MonoBehaviour
 				{
 					finishAngle += 360;
 				}
-				float parkingAngle = thisAngle - finishAngle;
+				float parkingAngle = Mathf.DeltaAngle(finishAngle, thisAngle);
 				gameManager.instance.parking_tutorial_UI.SetActive(true);
 				if (parkingAngle < 0)
 				{
@@ -564,7 +558,7 @@ public class physicsController : MonoBehaviour
 			gameManager.instance.LevelFail();
 			GetComponent<Rigidbody>().isKinematic = true;
 		}
-		if (!gameManager.isOver || !gameManager.isComplete)
+		if (!gameManager.isOver && !gameManager.isComplete)
 		{
 			if (obj.collider.tag == "hurdle")
 			{
@@ -576,7 +570,7 @@ public class physicsController : MonoBehaviour
 				obj.transform.GetChild(0).gameObject.AddComponent<AudioSource>().clip = gameManager.instance.carAlarm;
 				obj.transform.GetChild(0).gameObject.GetComponent<AudioSource>().Play();
 				Destroy(obj.transform.GetChild(0).gameObject.GetComponent<Animator>(), 10);
-				Destroy(obj.transform.GetChild(0).gameObject.AddComponent<AudioSource>(), 10);
+				Destroy(obj.transform.GetChild(0).gameObject.GetComponent<AudioSource>(), 10);
 			}
 		}
 	}

@@ -65,9 +65,9 @@ public class physicsLicence : MonoBehaviour {
         // Counts only in mode 0, and only within 10 degrees of the checkpoint's heading.
         if(obj.tag == "notFinish" && MainMenu.currentMode == 0)
         {
-            if (transform.eulerAngles.y > obj.transform.eulerAngles.y - 10)
+            if (Mathf.DeltaAngle(obj.transform.eulerAngles.y, transform.eulerAngles.y) > -10)
             {
-                if (transform.eulerAngles.y < obj.transform.eulerAngles.y + 10)
+                if (Mathf.DeltaAngle(obj.transform.eulerAngles.y, transform.eulerAngles.y) < 10)
                 {
                     obj.transform.parent.gameObject.SetActive(false);
                     // The grandparent's child 1 is the passed-state object.

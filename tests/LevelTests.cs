@@ -180,6 +180,7 @@ public class LevelTests
 
 	[Theory]
 	[InlineData (0, 39, true)]
+	[InlineData (0, -39, true)]
 	[InlineData (0, -41, false)]
 	[InlineData (2, 9, true)]
 	[InlineData (2, 11, false)]
@@ -187,8 +188,8 @@ public class LevelTests
 	{
 		Level (0, 0, 1);
 		Transform g = Route.GetChild (0).GetChild (gate);
-		g.rotation = Quaternion.Euler (0, 60, 0);
-		Car.transform.rotation = Quaternion.Euler (0, 60 + heading, 0);
+		g.rotation = Quaternion.Euler (0, 5, 0);
+		Car.transform.rotation = Quaternion.Euler (0, 5 + heading, 0);
 		Touch ("OnTriggerEnter", g.GetChild (0));
 		Assert.Equal (passed, !g.gameObject.activeSelf && Route.GetChild (0).GetChild (1).gameObject.activeSelf);
 		Assert.Equal (passed && gate == 0 ? 1 : 0, Game.cpIndex);
@@ -383,6 +384,10 @@ public class LevelTests
 		Assert.Equal ("2:5 COMPLETE 9.0 8.0 10.0 A++ 2900", Game.best_time_text.text + " " + Game.Achievement_text.text + " " + Game.precision_text.text + " " + Game.speed_text.text + " " + Game.Damage_text.text + " " + Game.grade_text.text + " " + Game.coin.text);
 		Assert.Equal ("2900 2 A++ 90", Game.total.text + " " + PlayerPrefs.GetInt ("level1") + " " + PlayerPrefs.GetString ("grade12") + " " + PlayerPrefs.GetFloat ("percentage12"));
 		Assert.True (Game.completeHudPanel.activeSelf && !Game.hud.activeSelf);
+		Game.completeHudPanel.SetActive (false);
+		Game.totalTime = 65;
+		Game.LevelCompleted ();
+		Assert.Equal ("1:5", Game.best_time_text.text);
 		Finish (10, 0, "0");
 		Game.calculateGrade ();
 		Assert.Equal (90, PlayerPrefs.GetFloat ("percentage12"));
@@ -435,6 +440,10 @@ public class LevelTests
 		Assert.Equal (0, Time.timeScale);
 		Game.LevelPause ();
 		Assert.True (Time.timeScale == 1 && !Game.pauseHudPanel.activeSelf && Game.hud.activeSelf);
+		Game.LevelPause ();
+		Game.LevelPause ();
+		Engine.Run (0.6f);
+		Assert.Equal (1, Time.timeScale);
 		Game.completeHudPanel.SetActive (true);
 		Game.LevelPause ();
 		Assert.False (Game.pauseHudPanel.activeSelf);

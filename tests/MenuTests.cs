@@ -138,7 +138,7 @@ public class MenuTests
 		{
 			PlayerPrefs.SetInt ("level1", 2);
 			PlayerPrefs.SetString ("grade12", "B");
-			PlayerPrefs.SetFloat ("levelBestTime2", 125);
+			PlayerPrefs.SetFloat ("levelBestTime12", 125);
 			PlayerPrefs.SetFloat ("percentage12", 50);
 		});
 		menu.levelSelection (3);
@@ -284,6 +284,7 @@ public class MenuTests
 
 	[Theory]
 	[InlineData (0, 9, 1)]
+	[InlineData (0, -9, 1)]
 	[InlineData (0, 11, 0)]
 	[InlineData (0, -11, 0)]
 	[InlineData (1, 0, 0)]
@@ -293,8 +294,8 @@ public class MenuTests
 		MainMenu.currentMode = mode;
 		GameObject car = At (menu.Licence, 1).gameObject;
 		Transform gate = At (menu.Licence, 2, 0);
-		gate.rotation = Quaternion.Euler (0, 20, 0);
-		car.transform.rotation = Quaternion.Euler (0, 20 + heading, 0);
+		gate.rotation = Quaternion.Euler (0, 5, 0);
+		car.transform.rotation = Quaternion.Euler (0, 5 + heading, 0);
 		Touch ("OnTriggerEnter", gate.GetChild (0), car);
 		Assert.Equal (count, menu.Licount);
 	}

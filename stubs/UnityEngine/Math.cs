@@ -126,6 +126,7 @@ namespace UnityEngine
 		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
+		public static float DeltaAngle (float current, float target) { return ((target - current) % 360 + 540) % 360 - 180; }
 		internal static float Clamp01 (float t) { return Math.Clamp (t, 0, 1); }
 	}
 

@@ -128,6 +128,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public void Invoke (string methodName, float time) { Engine.invokes.Add ((this, methodName, Engine.time + time)); }
+		public void CancelInvoke (string methodName) { Engine.invokes.RemoveAll (i => i.owner == this && i.method == methodName); }
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
