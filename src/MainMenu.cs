@@ -349,7 +349,7 @@ public class MainMenu : MonoBehaviour
 		else if (args == "licenceUI") 
 		{
 			// Stores the name typed into the licence UI and marks the tutorial as done.
-			PlayerPrefs.SetString ("_user_name", LicenceUI.transform.GetChild (0).GetChild (0).GetChild (1).GetComponent<Text> ().text.ToString ());
+			PlayerPrefs.SetString ("_user_name", LicenceUI.transform.GetChild (0).GetChild (0).GetChild (1).GetComponent<Text> ().text);
 
 			Licence.SetActive (false);
 

@@ -298,36 +298,31 @@ public class gameManager : MonoBehaviour {
 
 	public float precision_percentage () {
 		// Each parking point costs 10%. For example, 3 points gives 70.
-		float to_return = 100 - (parking_points * 10);
-		return to_return;
+		return 100 - (parking_points * 10);
 	}
 	public float speed_percentage () {
 		// The divisor is the larger of the two values, so the result never goes over 100. For
 		// example, 40 against 50 gives 80.
-		float to_return = (speed_points / (speed_points > MainMenu.currentSpeed ? speed_points : MainMenu.currentSpeed)) * 100;
-		return to_return;
+		return (speed_points / (speed_points > MainMenu.currentSpeed ? speed_points : MainMenu.currentSpeed)) * 100;
 	}
 	public float Damage_percentage () {
-        float to_return = (System.Int32.Parse(HitsText.text) / MainMenu.currentHit) * 100;
-		return to_return;
+        return (System.Int32.Parse(HitsText.text) / MainMenu.currentHit) * 100;
 	}
 	public float best_time__percentage () {
-		float to_return = (MainMenu.currentTime / time_points) * 100;
-		return to_return;
+		return (MainMenu.currentTime / time_points) * 100;
 	}
 
 	public string calculateGrade () {
 		float temp = precision_percentage () + Damage_percentage () + speed_percentage ();
 		// The result is the mean of three percentages. For example, 90 + 100 + 80 = 270, which
 		// gives 90 and grade "A++".
-		float to_return = (temp / 300) * 100;
+		float percentage = (temp / 300) * 100;
 		// The key joins mode and level with no separator, and the stored best value only ever goes
 		// up.
-		if (to_return > PlayerPrefs.GetFloat ("percentage" + MainMenu.currentMode + MainMenu.currentLevel)) {
-			PlayerPrefs.SetFloat ("percentage" + MainMenu.currentMode + MainMenu.currentLevel, to_return);
+		if (percentage > PlayerPrefs.GetFloat ("percentage" + MainMenu.currentMode + MainMenu.currentLevel)) {
+			PlayerPrefs.SetFloat ("percentage" + MainMenu.currentMode + MainMenu.currentLevel, percentage);
 		}
-		string True_to_return = to_return >= 95 ? "ULTIMATE" : to_return >= 85 ? "A++" : to_return >= 80 ? "A" : to_return >= 70 ? "B+" : to_return >= 65 ? "B" : to_return >= 55 ? "C+" : "C";
-		return True_to_return;
+		return percentage >= 95 ? "ULTIMATE" : percentage >= 85 ? "A++" : percentage >= 80 ? "A" : percentage >= 70 ? "B+" : percentage >= 65 ? "B" : percentage >= 55 ? "C+" : "C";
 	}
 
 	public void LevelComplete () {
@@ -381,7 +376,7 @@ public class gameManager : MonoBehaviour {
 			speed_text.text = (speed_percentage () / 10).ToString ("F1");
 			Damage_text.text = (Damage_percentage () / 10).ToString ("F1");
             print(PlayerPrefs.GetInt ("level" + MainMenu.currentMode)+" "+MainMenu.currentLevel);
-			grade_text.text = calculateGrade ().ToString ();
+			grade_text.text = calculateGrade ();
 			PlayerPrefs.SetString ("grade" + MainMenu.currentMode + MainMenu.currentLevel, grade_text.text);
 			// A first clear of a level unlocks progress and pays the full reward. A replay takes
 			// the else branch and pays roughly half.
